@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using GalleNo.QuamelixJson;
-using GalleNo.Monetization;
-using GalleNo.LoadingManager;
 #if UNITY_EDITOR
 using UnityEditor;
 #endif

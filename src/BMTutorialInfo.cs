@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GalleNo.Monetization;
 
 namespace GalleNo.FoodTruck
 {

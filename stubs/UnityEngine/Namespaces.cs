@@ -1,0 +1,1 @@
+namespace UnityEngine { } namespace UnityEngine.UI { } namespace UnityEngine.Events { } namespace UnityEngine.EventSystems { } namespace UnityEngine.SceneManagement { } namespace UnityEngine.Audio { }
