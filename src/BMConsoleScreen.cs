@@ -128,7 +128,7 @@ namespace GalleNo.FoodTruck
             {
                 if (!BMUserCareer.levelInfo[i].available)
                 {
-                    BMUserCareer.currentLevel = i;
+                    BMUserCareer.currentLevel = i + 1;
                     BMUserCareer.levelInfo[i].available = true;                
                     BMUserCareer.levelInfo[i].userStars = 1;
                     return;

@@ -116,6 +116,7 @@ namespace GalleNo.FoodTruck
 				((DecorationItem)item).Upgrade(selectId);
 			}
 
+			BMTutorialDecoration.UpgradeButton();
 			BMDecorationScreen.UpdateProgress();
 		}
 

@@ -119,6 +119,7 @@ namespace GalleNo.FoodTruck
 				}
 			}
 
+			BMTutorialEquipment.UpgradeButton();
 			BMEquipmentScreen.UpdateProgress();
 		}
 

@@ -8,6 +8,7 @@ namespace GalleNo.FoodTruck {
     public class SauceCreator : CreatorLimited {
         public GameObject indicator;
         protected bool recovery = false;
+        private Coroutine recoveryRoutine;
 
         public override void Awake() {
             base.Awake();
@@ -28,7 +29,7 @@ namespace GalleNo.FoodTruck {
             // a second coroutine.
             if (!recovery && !available) {
                 recovery = true;
-                StartCoroutine(RecoveryUpdate());
+                recoveryRoutine = StartCoroutine(RecoveryUpdate());
             }
         }
 
@@ -90,7 +91,7 @@ namespace GalleNo.FoodTruck {
         }
 
         private void StopRecovery() {
-            StopCoroutine(RecoveryUpdate());
+            StopCoroutine(recoveryRoutine);
             // The recover event fires on both a full refill and an early stop.
             onRecoverEvent.Invoke();
             recovery = false;

@@ -29,6 +29,7 @@ namespace GalleNo.FoodTruck
 
 		public static void ActiveDecorationTab()
 		{
+			runDecorationTabWindow = true;
 		}
 	}
 }
