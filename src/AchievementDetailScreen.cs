@@ -75,7 +75,7 @@ namespace GalleNo.FoodTruck
                 if (achievement.IsRewardAvailable())
                 {
                     SoundsManager.PlaySound(SoundsName.menu1);
-                    if (achievement.rewardType == RewardType.Currency)
+                    if (achievement.rewardType == RewardType.Coins)
                     {
                         // Only currency rewards add money; other reward types are only marked
                         // claimed.

@@ -146,7 +146,7 @@ namespace GalleNo.FoodTruck
             {
                 Tutorial.Type t = Tutorial.GetTutorial().type;
 
-                if(t == Tutorial.Type.Start)
+                if(t == Tutorial.Type.Welcome)
                 {
                     return;
                 }
@@ -641,7 +641,7 @@ namespace GalleNo.FoodTruck
 
                 for (int j = 0; j < list.Count; j++)
                 {
-                    if(list[j].type == BMIngredient.Type.Dish)
+                    if(list[j].type == BMIngredient.Type.Plate)
                     {
                         weight[i] = 0;
                         break;

@@ -6,6 +6,18 @@ using System.Globalization;
 namespace GalleNo.FoodTruck {
 public class BMUserCareer
 {
+	public static class BMLanguageType
+	{
+		public const int English = 0;
+		public const int German = 1;
+		public const int French = 2;
+		public const int Italian = 3;
+		public const int Spanish = 4;
+		public const int Turkish = 5;
+		public const int Portuguese = 6;
+		public const int Brazilian_Portuguese = 7;
+	}
+
 	public static bool	readFromURL							= false;
 	public static string URL								= "http://203.0.113.10/GAMES_DATA/FoodTruck/";
     public static bool	music 								= true;
@@ -758,7 +770,7 @@ public class BMUserCareer
 
 	#region Additional methods
 
-	private static XmlDocument GetDocument(string filename)
+	public static XmlDocument GetDocument(string filename)
     {
 		// Loads a TextAsset from Resources by name without extension. On any failure it logs and
 		// returns an empty document, never null.
@@ -799,7 +811,7 @@ public class BMUserCareer
 		return null;
 	}
 	
-	private static float GetAttributeValue(XmlNode node, string name)
+	public static float GetAttributeValue(XmlNode node, string name)
     {
 		int count = node.Attributes.Count;
 		for (int i = 0; i < count; i++) {

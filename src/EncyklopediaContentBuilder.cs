@@ -85,9 +85,10 @@ namespace GalleNo.FoodTruck
 
                 foreach (BMIngredient ingredient in containerA.GetIngredients())
                 {
-                    // First() throws if no single-ingredient food contains the ingredient, so
-                    // every dish ingredient needs one.
-                    containerBders.Add(ingredients.Where(x => x.GetIngredients().Contains(ingredient)).First());
+                    // Each dish owns its ingredient components, so the pairing goes by type.
+                    // First() throws if no single-ingredient food has that type, so every dish
+                    // ingredient type needs one.
+                    containerBders.Add(ingredients.Where(x => x.GetIngredients()[0].type == ingredient.type).First());
                 }
 
                 var descriptionContent = currentDescription.GetComponent<EncyklopediaContentDescription>().

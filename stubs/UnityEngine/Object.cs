@@ -30,9 +30,8 @@ namespace UnityEngine
 
         public override bool Equals(object other)
         {
-            Object o = other as Object;
-            if (o == null && other != null && !(other is Object)) return false;
-            return this == o;
+            if (other != null && !(other is Object)) return false;
+            return this == (Object)other;
         }
 
         public override int GetHashCode() { return instanceId; }
@@ -52,7 +51,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { Engine.DontDestroyOnLoad(target); }
     }
 }
