@@ -272,11 +272,7 @@ namespace UnityEngine
             t.localPosition = st.localPosition;
             t.localScale = st.localScale;
             RectTransform srt = st as RectTransform;
-            if (srt != null)
-            {
-                ((RectTransform)t).anchoredPosition = srt.anchoredPosition;
-                ((RectTransform)t).sizeDelta = srt.sizeDelta;
-            }
+            if (srt != null) ((RectTransform)t).sizeDelta = srt.sizeDelta;
             foreach (Component c in source.components)
             {
                 if (c is Transform || c.destroyed) continue;

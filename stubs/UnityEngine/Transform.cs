@@ -101,9 +101,16 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
     }
 
+    // Anchors sit at the parent's pivot and the pivot is centred: anchoredPosition is the x and y of
+    // localPosition, and rect is sizeDelta around the pivot.
     public sealed class RectTransform : Transform
     {
-        public Vector2 anchoredPosition { get; set; }
+        public Vector2 anchoredPosition
+        {
+            get { return new Vector2(localPosition.x, localPosition.y); }
+            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        }
+
         public Vector2 sizeDelta { get; set; }
         public Rect rect { get { return new Rect(-sizeDelta.x * 0.5f, -sizeDelta.y * 0.5f, sizeDelta.x, sizeDelta.y); } }
     }
