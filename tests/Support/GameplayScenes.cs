@@ -10,10 +10,8 @@ using static FoodTruckHost.Scenes;
 namespace FoodTruck.Tests
 {
     /// <summary>
-    /// The Gameplay scene as its scene file holds it, built in plain code: camera, gameplay and
-    /// customer managers with four places, cleaning cloth, optional HUD and kitchen pieces, and the
-    /// overlay scenes it opens (Goal, Pause, YesNo, Score, Congratulations). The last built parts
-    /// are kept for the tests. Art is blank.
+    /// The Gameplay scene and the overlays it opens (Goal, Pause, YesNo, Score, Congratulations),
+    /// built in plain code as their scene files hold them; the last built parts are kept. Art is blank.
     /// </summary>
     public static class GameplayScenes
     {
@@ -80,10 +78,7 @@ namespace FoodTruck.Tests
         }
 
         /// <summary>A prefab registered under that path.</summary>
-        public static GameObject Prefab(string path)
-        {
-            return Resources.Load<GameObject>(path);
-        }
+        public static GameObject Prefab(string path) => Resources.Load<GameObject>(path);
 
         static GameObject CustomerPrefab(int n)
         {
@@ -121,10 +116,7 @@ namespace FoodTruck.Tests
             return renderer;
         }
 
-        static AudioSource[] Voices(string name)
-        {
-            return new[] { Add<AudioSource>(name) };
-        }
+        static AudioSource[] Voices(string name) => new[] { Add<AudioSource>(name) };
 
         /// <summary>Builds the scene's core (call inside a scene builder): camera, customer manager with four places and money containers, gameplay manager with fireworks, cleaning cloth.</summary>
         public static void BuildCore()
@@ -191,10 +183,7 @@ namespace FoodTruck.Tests
             return screen;
         }
 
-        static GameObject Child(string name, Component parent)
-        {
-            return Add<RectTransform>(name, parent.transform).gameObject;
-        }
+        static GameObject Child(string name, Component parent) => Add<RectTransform>(name, parent.transform).gameObject;
 
         /// <summary>A food prefab (registered as "Food/TypeState"): a BMFoodContainer with one ingredient child.</summary>
         public static BMFoodContainer Food(BMIngredient.Type type, BMIngredient.State state = BMIngredient.State.Normal)
@@ -222,10 +211,7 @@ namespace FoodTruck.Tests
         }
 
         /// <summary>A table plate (BasicPlate) at x, y.</summary>
-        public static BasicPlate Plate(float x, float y)
-        {
-            return Touchable<BasicPlate>("Plate", x, y);
-        }
+        public static BasicPlate Plate(float x, float y) => Touchable<BasicPlate>("Plate", x, y);
 
         /// <summary>A sausage frying pan that fries in one second and burns five seconds later, at x, y.</summary>
         public static FryingPan Pan(float x, float y)
