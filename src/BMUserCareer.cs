@@ -49,12 +49,12 @@ public class BMUserCareer
     public static float Dirt {
         get {
             // The stored dirt runs from 0 to 1, but anything up to 0.5 reads as 0 here. The rest
-            // is stretched to fill 0..1, so 0.75 reads as 0.5. The setter clamps the raw value, so
-            // setting 0.75 and reading back gives 0.5.
+            // is stretched to fill 0..1, so 0.75 reads as 0.5. The setter does the inverse, so
+            // setting 0.5 stores 0.75 and reading back gives 0.5.
             return Mathf.Clamp01((dirt - 0.5f) / 0.5f);
         }
         set {
-            dirt = Mathf.Clamp01(value);
+            dirt = Mathf.Clamp01(0.5f + value / 2.0f);
         }
     }
     private static float	dirt								= 0;

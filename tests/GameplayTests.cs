@@ -181,8 +181,9 @@ namespace FoodTruck.Tests
         [Fact]
         public void DirtBuildsDuringPlayAndWipingTheClothLowersItInTheCareer()
         {
-            // Dirt saved from earlier levels: only the part above half shows, stretched to 0..1.
-            BMUserCareer.Dirt = 0.9f;
+            // Dirt saved from earlier levels reads back as it was set.
+            BMUserCareer.Dirt = 0.3f;
+            Assert.Equal(0.3f, BMUserCareer.Dirt, 4);
             Load(1);
             Animator dirt = Cloth.anim[0];
             float start = BMUserCareer.Dirt;
@@ -190,6 +191,23 @@ namespace FoodTruck.Tests
             // 0.003 a second, shown twice as large.
             Assert.InRange(BMUserCareer.Dirt - start, 0.05f, 0.07f);
             Assert.True(dirt.GetCurrentAnimatorStateInfo(0).IsName("Fill") && dirt.speed == 0);
+
+            // One chunk of wiping lowers the shown dirt by about that chunk, and it stays there.
+            float before = BMUserCareer.Dirt;
+            Point(Cloth.transform.position, true);
+            Send(Cloth, "OnMouseDown");
+            for (int i = 0; BMUserCareer.Dirt == before && i < 100; i++)
+            {
+                EngineHost.SetMouse(new Vector3(i % 2 == 0 ? 400 : 800, 300, 0), true);
+                Frames(1);
+                Send(Cloth, "OnMouseDrag");
+            }
+            Send(Cloth, "OnMouseUp");
+            float wiped = BMUserCareer.Dirt;
+            Assert.InRange(before - wiped, 0.15f, 0.2f);
+            Run(1.1f);
+            // Play goes on dirtying the counter; the gauge is not reset to clean.
+            Assert.InRange(Get<float>(Cloth, "fillAmount"), wiped, wiped + 0.01f);
 
             Point(Cloth.transform.position, true);
             Send(Cloth, "OnMouseDown");
