@@ -181,6 +181,20 @@ namespace FoodTruck.Tests
         [Fact]
         public void DirtBuildsDuringPlayAndWipingTheClothLowersItInTheCareer()
         {
+            // Drags the cloth sideways by 400 px a frame while more(frame) holds.
+            void WipeCloth(Func<int, bool> more)
+            {
+                Point(Cloth.transform.position, true);
+                Send(Cloth, "OnMouseDown");
+                for (int i = 0; more(i); i++)
+                {
+                    EngineHost.SetMouse(new Vector3(i % 2 == 0 ? 400 : 800, 300, 0), true);
+                    Frames(1);
+                    Send(Cloth, "OnMouseDrag");
+                }
+                Send(Cloth, "OnMouseUp");
+            }
+
             // Dirt saved from earlier levels reads back as it was set.
             BMUserCareer.Dirt = 0.3f;
             Assert.Equal(0.3f, BMUserCareer.Dirt, 4);
@@ -194,30 +208,14 @@ namespace FoodTruck.Tests
 
             // One chunk of wiping lowers the shown dirt by about that chunk, and it stays there.
             float before = BMUserCareer.Dirt;
-            Point(Cloth.transform.position, true);
-            Send(Cloth, "OnMouseDown");
-            for (int i = 0; BMUserCareer.Dirt == before && i < 100; i++)
-            {
-                EngineHost.SetMouse(new Vector3(i % 2 == 0 ? 400 : 800, 300, 0), true);
-                Frames(1);
-                Send(Cloth, "OnMouseDrag");
-            }
-            Send(Cloth, "OnMouseUp");
+            WipeCloth(i => BMUserCareer.Dirt == before && i < 100);
             float wiped = BMUserCareer.Dirt;
             Assert.InRange(before - wiped, 0.15f, 0.2f);
             Run(1.1f);
             // Play goes on dirtying the counter; the gauge is not reset to clean.
             Assert.InRange(Get<float>(Cloth, "fillAmount"), wiped, wiped + 0.01f);
 
-            Point(Cloth.transform.position, true);
-            Send(Cloth, "OnMouseDown");
-            for (int i = 0; i < 30; i++)
-            {
-                EngineHost.SetMouse(new Vector3(i % 2 == 0 ? 400 : 800, 300, 0), true);
-                Frames(1);
-                Send(Cloth, "OnMouseDrag");
-            }
-            Send(Cloth, "OnMouseUp");
+            WipeCloth(i => i < 30);
             Assert.Equal(0f, BMUserCareer.Dirt);
             Assert.True(dirt.GetCurrentAnimatorStateInfo(0).IsName("Clean"));
             NoErrors();
