@@ -139,12 +139,12 @@ public class Achievements
 
 	public static void AchiGetMoney (int id)
 	{
-	 	// Ids must arrive consecutively as 3,2,1,0; any other id restarts the count. For example,
-	 	// 3,2,1,0 completes Achi_14, while 3,2,0 starts over.
+	 	// Ids must arrive consecutively as 3,2,1,0; any other id restarts the count, a 3 as the
+	 	// new first. For example, 3,2,1,0 completes Achi_14, while 3,2,0 starts over.
 	 	if ( id == achiGetMoneyLeft - 1 ) {
 			achiGetMoneyLeft--;
 		} else {
-			achiGetMoneyLeft = 4;
+			achiGetMoneyLeft = id == 3 ? 3 : 4;
 		}
 		if ( achiGetMoneyLeft == 0 ) {
 			Achievements.GetAchievement (AchievementType.Achi_14).SetValue (1);
@@ -154,7 +154,7 @@ public class Achievements
 		if ( id == achiGetMoneyRight + 1 ) {
 			achiGetMoneyRight++;
 		} else {
-			achiGetMoneyRight = -1;
+			achiGetMoneyRight = id == 0 ? 0 : -1;
 		}
 		if ( achiGetMoneyRight == 3 ) {
 			Achievements.GetAchievement (AchievementType.Achi_15).SetValue (1);

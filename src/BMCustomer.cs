@@ -335,11 +335,11 @@ namespace GalleNo.FoodTruck
         public void AddTime(float time)
         {
             // The cap is startTime, not startTime + timerDelay, so the initial grace period cannot
-            // be earned back.
+            // be earned back; a customer still in it keeps what is left of it.
             waitingTime += time;
             if (waitingTime > startTime)
             {
-                waitingTime = startTime;
+                waitingTime = Mathf.Max(startTime, waitingTime - time);
             }
         }
 

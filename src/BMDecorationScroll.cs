@@ -56,6 +56,10 @@ namespace GalleNo.FoodTruck
 				{
 					position = 0;
 				}
+				else if (position > 1)
+				{
+					position = 1;
+				}
 				
 				scrollRect.verticalNormalizedPosition = position;
 				

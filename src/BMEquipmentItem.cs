@@ -155,7 +155,7 @@ namespace GalleNo.FoodTruck
 			int next = BMUserCareer.equipment [equipmentParamID].GetCurrentLevel () + 1;
 			next ++;
 			if (next >= upgradeIcon.Length) {
-				next --;
+				next = upgradeIcon.Length - 1;
 			}
 
 			return upgradeIcon [next];

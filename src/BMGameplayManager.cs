@@ -135,7 +135,7 @@ namespace GalleNo.FoodTruck {
 
             // Launches at most one inactive firework child every 0.2 to 0.5 s. Once all of them
             // are active, nothing more launches.
-            if (fireworks.activeSelf) {
+            if (fireworks != null && fireworks.activeSelf) {
                 fireworksDelay -= Time.deltaTime;
                 if (fireworksDelay <= 0.0) {
                     fireworksDelay = Random.Range(0.2F, 0.5F);
@@ -214,9 +214,9 @@ namespace GalleNo.FoodTruck {
         }
 
         private float ClearSpeedMoney() {
-            // The bonus is 10% of money scaled by the time used. With 200 money and half the time
-            // gone, it is 200 × 0.5 × 0.1 = 10.
-            return money * (GetTimeProgress() * 0.1F);
+            // The bonus is 10% of money scaled by the time left. With 200 money and a quarter of the
+            // time gone, it is 200 × 0.75 × 0.1 = 15; none once the time has run out.
+            return money * (Mathf.Clamp01(1.0F - GetTimeProgress()) * 0.1F);
         }
 
         public static void AddMoney(float money) {

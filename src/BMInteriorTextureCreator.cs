@@ -90,6 +90,7 @@ namespace GalleNo.FoodTruck {
             // Restores the camera target, or the camera would keep drawing off screen.
             RenderTexture.active = null;
             camera.targetTexture = null;
+            Destroy(renderTexture);
 
             kitchen.SetActive(true);
             Destroy(interior);

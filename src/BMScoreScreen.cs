@@ -161,13 +161,13 @@ namespace GalleNo.FoodTruck
             }
 
             // The record is replaced only when the base money, tip excluded, beats the stored
-            // best, and its star count is replaced with it.
+            // best; the star count keeps the most stars earned.
             if (gameplayMoney - gameplayTip > info.userMoney)
             {
                 info.userMoney = (int)(gameplayMoney - gameplayTip);
                 info.userTip = (int)gameplayTip;
-                info.userStars = starCounter;
             }
+            info.userStars = Mathf.Max(info.userStars, starCounter);
 
             // Reaching the first-star threshold counts as completing the level.
             if (gameplayMoney >= info.starsScore[0])

@@ -92,9 +92,7 @@ namespace GalleNo.FoodTruck
                 {
                     int id = BMUserCareer.decorationUpgrade[decorationParamID].GetCurrentLevel();
 
-                    // No lower bound check here, so a negative level would throw when indexing the
-                    // sprite array.
-                    if (id < upgradeLevelSprite.Length && upgradeLevel != null)
+                    if (id >= 0 && id < upgradeLevelSprite.Length && upgradeLevel != null)
                     {
                         upgradeLevel.sprite = upgradeLevelSprite[id];
                     }

@@ -71,9 +71,8 @@ namespace GalleNo.FoodTruck
 			clearValue += Mathf.Max(Mathf.Abs(direction.x), Mathf.Abs(direction.y)) * Time.deltaTime * 0.5f;
 			if (clearValue >= 0.15f)
 			{
-				// The whole accumulated amount is removed, then only 0.15 is subtracted, so the
-				// remainder carries into the next chunk.
-				FillAmount -= clearValue;
+				// One chunk of 0.15 is removed, and the remainder carries into the next chunk.
+				FillAmount -= 0.15f;
 				BMUserCareer.Dirt = fillAmount;
 				clearValue -= 0.15f;
 			}

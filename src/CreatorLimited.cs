@@ -61,7 +61,8 @@ namespace GalleNo.FoodTruck
 
 		public override void OnHold(float holdTime)
 		{
-			if (BMGameplayManager.pause || !available)
+			// A pause reaches the base, which drops the held food.
+			if (!available)
 			{
 				return;
 			}

@@ -117,7 +117,7 @@ namespace GalleNo.FoodTruck
 
 		public virtual void Update ()
 		{
-			if (BMGameplayManager.pause || pause || prepareState == 0 || BMGameplayManager.endLevel) {
+			if (BMGameplayManager.pause || pause || prepareState == 0 || (BMGameplayManager.endLevel && prepareState < 1)) {
 				if (prepareSound != null && prepareSound.isPlaying) {
 					prepareSound.Pause ();
 				}

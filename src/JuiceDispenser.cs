@@ -97,8 +97,8 @@ namespace GalleNo.FoodTruck
 		public override void OnDrop ()
 		{
 			base.OnDrop ();
-			// A plain tap starts at most one empty slot.
-			if (!stopAction && !holdAction) {
+			// A plain tap starts at most one empty slot, never during a pause.
+			if (!BMGameplayManager.pause && !stopAction && !holdAction) {
 				bool volumeChanged = false;
 				foreach (JuiceDispenserSlot slot in slots) {
 					if (slot != null && slot.IsEmpty()) {

@@ -28,13 +28,14 @@ namespace GalleNo.FoodTruck
         {
             tutorialDessert.SetActive(true);
             // Everything is deactivated and paused; only the dessert stations are switched back
-            // on.
+            // on and unpaused.
             GalleNo.TimeManagers.EventSystem.SetActiveAll(false);
             GalleNo.TimeManagers.EventSystem.SetPauseAll(true);
 
             foreach (Dessert d in dessert)
             {
                 d.SetActive(true);
+                d.SetPause(false);
                 d.RemoveAllListeners();
                 // Preparing a dessert at any station ends the tutorial.
                 d.GetOnPrepareEvent().AddListener(PrepareDessertAction);

@@ -50,7 +50,10 @@ namespace FoodTruck.Tests
         [Fact]
         public void CustomerWalksInShowsItsOrderLosesPatienceAndLeavesAsLost()
         {
-            Load(1);
+            // A level scene may hold no fireworks.
+            Load(1, () => Manager.fireworks = null);
+            Statistics playTime = StatisticsManager.GetStatistics(StatisticsType.PlayTime);
+            float played = playTime.GetValue();
             int place = WaitForCustomer();
             BMCustomer customer = Customers.GetCustomerList()[place];
             BMOrderList bubble = Get<BMOrderList>(customer, "orderList");
@@ -72,6 +75,7 @@ namespace FoodTruck.Tests
             Assert.True(bubble == null);
             Run(3);
             Assert.True(customer == null);
+            Assert.True(playTime.GetValue() - played > 3);
             NoErrors();
         }
 
@@ -206,11 +210,11 @@ namespace FoodTruck.Tests
             Assert.InRange(BMUserCareer.Dirt - start, 0.05f, 0.07f);
             Assert.True(dirt.GetCurrentAnimatorStateInfo(0).IsName("Fill") && dirt.speed == 0);
 
-            // One chunk of wiping lowers the shown dirt by about that chunk, and it stays there.
+            // One chunk of wiping lowers the shown dirt by that chunk, and it stays there.
             float before = BMUserCareer.Dirt;
             WipeCloth(i => BMUserCareer.Dirt == before && i < 100);
             float wiped = BMUserCareer.Dirt;
-            Assert.InRange(before - wiped, 0.15f, 0.2f);
+            Assert.Equal(0.15f, before - wiped, 4);
             Run(1.1f);
             // Play goes on dirtying the counter; the gauge is not reset to clean.
             Assert.InRange(Get<float>(Cloth, "fillAmount"), wiped, wiped + 0.01f);
@@ -331,6 +335,8 @@ namespace FoodTruck.Tests
             Assert.Equal(BMLanguagePack.GetTranslatedString("TID_LEVEL_COMPLETED").Replace("%d", "1"), Score.titleText.text);
             Assert.Equal(info.starsScore[2].ToString(), Score.moneyText.text);
             Assert.Equal(BMGameplayManager.timeBonus.ToString("F0"), Score.timeBonusTxt.text);
+            // The clear-speed bonus is 10% of the money for the share of time left.
+            Assert.Equal(info.starsScore[2] * 0.1f * (1 - BMGameplayManager.GetTimeProgress()), BMGameplayManager.timeBonus, 3);
             Assert.All(Score.stars, s => Assert.True(s.activeSelf));
             Assert.True(Score.playButton.activeSelf);
             Assert.Equal(career + info.starsScore[2], UserCareer.Instance.Money);
@@ -349,9 +355,10 @@ namespace FoodTruck.Tests
         }
 
         /// <summary>Gameplay of that level with money collected, then the score screen as the level end opens it.</summary>
-        BMScoreScreen ScoreFor(int level, int money)
+        BMScoreScreen ScoreFor(int level, int money, int tip = 0)
         {
             Load(level);
+            BMGameplayManager.AddTipMoney(tip);
             Customers.moneyContainers[0].SetMoney(money);
             Tap(Customers.moneyContainers[0]);
             SceneManager.LoadScene(BMScenesList.Score, LoadSceneMode.Additive);
@@ -379,11 +386,16 @@ namespace FoodTruck.Tests
             ScoreFor(1, info.starsScore[0]);
             Assert.Equal(2, info.userStars);
             Assert.Equal(info.starsScore[1], info.userMoney);
+            // More base money but a smaller tip, so fewer stars: the money record moves, the stars stay.
+            ScoreFor(1, info.starsScore[2], info.starsScore[2] - info.starsScore[1] - 1);
+            ScoreFor(1, info.starsScore[1] + 2);
+            Assert.Equal(info.starsScore[1] + 2, info.userMoney);
+            Assert.Equal(3, info.userStars);
 
             ScoreFor(60, BMUserCareer.levelInfo[59].starsScore[0]);
             Assert.Equal(BMScenesList.Congratulations, EngineHost.ActiveScene);
             Assert.False(BMUserCareer.congratulationScreen);
-            Assert.Equal("3/180", Congratulations.stars.text);
+            Assert.Equal("4/180", Congratulations.stars.text);
             NoErrors();
         }
 

@@ -479,6 +479,13 @@ namespace FoodTruck.Tests
             Assert.NotNull(Playing(SoundsName.music_city));
             SoundsManager.StopMusic();
             Assert.Null(Playing(SoundsName.music_city));
+
+            // A switch in mid-fade leaves no fade on the source that the next track reuses.
+            SoundsManager.PlayMusicFade(SoundsName.music_menu, 0.5f, 1);
+            Run(0.2f);
+            SoundsManager.PlayMusic(SoundsName.music_city);
+            Run(0.3f);
+            Assert.Equal(1f, Playing(SoundsName.music_city).volume);
             NoErrors();
         }
 

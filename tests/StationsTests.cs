@@ -514,6 +514,7 @@ namespace FoodTruck.Tests
 
             kitchen();
             Assert.Equal(Tutorial.Type.Dessert, Current());
+            Assert.False(dessert.IsPaused());
             Stir(dessert, 40);
             Assert.Null(Current());
 

@@ -230,6 +230,9 @@ namespace GalleNo {
 			foreach (AudioSource audio in instance.musicSource) {
 				if (!audio.clip.name.Equals(name)) audio.Stop();
 			}
+			// Fades of the stopped sources end with them, so a source reused for another clip
+			// carries no fade over.
+			instance.fadeAudio.RemoveAll((FadeAudio fade) => fade.source != null && !fade.source.isPlaying);
 			mSource = instance.musicSource.Find((AudioSource audio) => audio.clip.name.Equals(name));
 			if (mSource != null) {
 				if (!mSource.isPlaying || mSource.volume == 0) {
@@ -306,6 +309,7 @@ namespace GalleNo {
 			foreach (AudioSource s in instance.musicSource) {
 				if (s.clip.name.Equals(name)) s.Stop();
 			}
+			instance.fadeAudio.RemoveAll((FadeAudio fade) => fade.source != null && !fade.source.isPlaying);
 		}
 
 		/// <summary>
@@ -340,15 +344,15 @@ namespace GalleNo {
 
 		public static bool IsPlayingSound(string name) {
 			Init();		
-			// Only the first pooled source holding this clip is checked.
-			AudioSource source = instance.soundSource.Find((AudioSource audio) => audio.clip != null && audio.clip.name.Equals(name));
+			// Any pooled source playing this clip counts.
+			AudioSource source = instance.soundSource.Find((AudioSource audio) => audio.clip != null && audio.clip.name.Equals(name) && audio.isPlaying);
 			return source != null && source.isPlaying;
 		}
 
 		public static AudioClip GetSoundClip(string name) {
 			Init();
 			AudioSource source = instance.soundPackSource.Find((AudioSource audio) => audio.clip.name.Equals(name));
-			return source.clip;
+			return source != null ? source.clip : null;
 		}
 		public static AudioSource GetSoundSource(string name) {
 			Init();
