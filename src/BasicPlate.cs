@@ -86,7 +86,7 @@ namespace GalleNo.FoodTruck
 			PrepareTempIngredients(sourceContainer.foodContainer);
 			// Highlight only when the combined ingredients match a dish on the menu card,
 			// mirroring the check OnPut makes.
-			if (BMMenuCard.GetInstance().FindDish(BMFoodContainer.GetTempContainer(Container.tempIngredietns)))
+			if (BMMenuCard.GetInstance().FindDish(BMFoodContainer.GetTempContainer(Container.tempIngredients)))
 			{
 				SetHighlight(true);
 			}
@@ -113,7 +113,7 @@ namespace GalleNo.FoodTruck
 				return false;
 			}
 			PrepareTempIngredients(foodContainer);
-			return CreateDish(BMFoodContainer.GetTempContainer(Container.tempIngredietns));
+			return CreateDish(BMFoodContainer.GetTempContainer(Container.tempIngredients));
 		}
 
 		protected bool CreateDish(BMFoodContainer foodContainer)

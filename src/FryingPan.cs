@@ -166,14 +166,14 @@ namespace GalleNo.FoodTruck
 			if (foodContainer == null) {
 				return false;
 			}
-			// tempIngredietns is a shared static buffer, so it is cleared before each use.
-			Container.tempIngredietns.Clear ();
+			// tempIngredients is a shared static buffer, so it is cleared before each use.
+			Container.tempIngredients.Clear ();
 			if (foodContainer != null) {
 				foreach (BMIngredient ingredient in foodContainer.GetIngredients()) {
 					ingredient.state = state;
-					Container.tempIngredietns.Add (ingredient);
+					Container.tempIngredients.Add (ingredient);
 				}
-				return CreateDish (BMFoodContainer.GetTempContainer(Container.tempIngredietns));
+				return CreateDish (BMFoodContainer.GetTempContainer(Container.tempIngredients));
 			}
 			return false;
 		}

@@ -50,7 +50,7 @@ namespace GalleNo.FoodTruck
 				return;
 			}
 			PrepareTempIngredients (container.foodContainer);
-			BMFoodContainer tempFoodContainer = BMFoodContainer.GetTempContainer (Container.tempIngredietns);
+			BMFoodContainer tempFoodContainer = BMFoodContainer.GetTempContainer (Container.tempIngredients);
 			if (!BMMenuCard.GetInstance ().FindDish (tempFoodContainer)) {
 				return;
 			}
@@ -73,7 +73,7 @@ namespace GalleNo.FoodTruck
 				return false;
 			}
 			PrepareTempIngredients (foodContainer);
-			BMFoodContainer cookingContainer = BMFoodContainer.GetTempContainer (Container.tempIngredietns);
+			BMFoodContainer cookingContainer = BMFoodContainer.GetTempContainer (Container.tempIngredients);
 			foreach (BMFoodContainer dish in requiredDishes) {
 				if (dish != null && (onlyIdentical && dish.CompareIngredients (cookingContainer, true) ||
 					    !onlyIdentical && dish.CompareSimilarIngredients (cookingContainer, true))) {

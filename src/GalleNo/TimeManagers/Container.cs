@@ -29,7 +29,7 @@ namespace GalleNo.TimeManagers
         /// One static scratch list is shared by every Container. Any call to PrepareTempIngredients
         /// refills it, so read it before another container prepares.
         /// </summary>
-        protected static List<BMIngredient> tempIngredietns = new List<BMIngredient> (10);
+        protected static List<BMIngredient> tempIngredients = new List<BMIngredient> (10);
 
         private UnityEngine.Events.UnityEvent onUseEvent = new UnityEngine.Events.UnityEvent ();
         protected Vector3 defaultScale;
@@ -54,17 +54,17 @@ namespace GalleNo.TimeManagers
         /// </summary>
         protected virtual void PrepareTempIngredients (FoodTruck.BMFoodContainer foodContainer)
         {
-            tempIngredietns.Clear ();
+            tempIngredients.Clear ();
 
             if (this.foodContainer != null) {
                 foreach (FoodTruck.BMIngredient ingredient in this.foodContainer.GetIngredients ()) {
-                    tempIngredietns.Add (ingredient);
+                    tempIngredients.Add (ingredient);
                 }
             }
 
             if (foodContainer != null) {
                 foreach (FoodTruck.BMIngredient ingredient in foodContainer.GetIngredients ()) {
-                    tempIngredietns.Add (ingredient);
+                    tempIngredients.Add (ingredient);
                 }
             }
         }
