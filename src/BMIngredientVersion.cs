@@ -17,12 +17,11 @@ namespace GalleNo.FoodTruck {
         private void Awake() {
             if (spriteRenderer == null) return;
 
-            int id0 = 0;
             int id1 = 0;
 
             // Each upgrade is clamped to 0..4 and picks a sprite from a 5 × 5 grid. With upgrades
             // 2 and 3 the index is 2 + 3 × 5 = 17.
-            id0 = Mathf.Clamp(BMIngredient.GetUpgrade(types[0]), 0, 4);
+            int id0 = Mathf.Clamp(BMIngredient.GetUpgrade(types[0]), 0, 4);
             if (size > 1) {
                 id1 = Mathf.Clamp(BMIngredient.GetUpgrade(types[1]), 0, 4);
             }

@@ -139,9 +139,9 @@ public class BMUserCareer
 
 		// Only the stored count is read back. Entries beyond it are ignored even if old keys
 		// remain.
-		int num = PlayerPrefs.GetInt("SM_NewEquipmentSize", 0);
+		int newUnlockCount = PlayerPrefs.GetInt("SM_NewEquipmentSize", 0);
 		newUnlockList.Clear();
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < newUnlockCount; i++) {
 			newUnlockList.Add(PlayerPrefs.GetInt("SM_NewEquipment_" + (i + 1), -1));
 		}
 
@@ -401,25 +401,23 @@ public class BMUserCareer
         {
 			XmlNode nodeParams = doc.SelectSingleNode("params");
 			{
-				XmlNode node;
                 for (int i = 0; i < decorationUpgrade.Length; i++)
                 {
 					if (i < BMDecorationParam.nameXML.Length)
                     {
-						node = GetNodeByName(nodeParams, BMDecorationParam.nameXML[i]);
+						XmlNode node = GetNodeByName(nodeParams, BMDecorationParam.nameXML[i]);
 						if (node != null)
                         {
-							XmlNode node3;
 							int j = 0;
 							// Reads at most MAX_UPGRADE_NUM Upgrade children in document order.
 							// Tiers with no node keep their previous values.
 							for (int e = 0; e < MAX_UPGRADE_NUM; e++)
                             {
-								node3 = GetNextNodeByName(node, "Upgrade", ref j);
-								if (node3 != null) {
-									float time = GetAttributeValue(node3, "waitingTime");
-									float tipAmount = GetAttributeValue(node3, "tipAmount");
-									float cost = GetAttributeValue(node3, "upgradePrice");
+								XmlNode upgradeNode = GetNextNodeByName(node, "Upgrade", ref j);
+								if (upgradeNode != null) {
+									float time = GetAttributeValue(upgradeNode, "waitingTime");
+									float tipAmount = GetAttributeValue(upgradeNode, "tipAmount");
+									float cost = GetAttributeValue(upgradeNode, "upgradePrice");
 									decorationUpgrade[i].Init(e, time, tipAmount);
 									decorationUpgrade[i].SetUpgradePrice(e, cost);
 								}
@@ -445,32 +443,30 @@ public class BMUserCareer
 		if (doc != null) {
 			XmlNode nodeParams = doc.SelectSingleNode("params");
 			{
-				XmlNode node;
                 for (int i = 0; i < equipment.Length; i++)
                 {
 					if (i < BMEquipmentParam.nameXML.Length)
                     {
-						node = GetNodeByName(nodeParams, BMEquipmentParam.nameXML[i]);
+						XmlNode node = GetNodeByName(nodeParams, BMEquipmentParam.nameXML[i]);
 						if (node != null)
                         {
 							int unlockLevel = (int)GetAttributeValue(node, "unlockLevel");
 							equipment[i].SetUnlockLevel(unlockLevel);
-							XmlNode node2;
 							int k = 0;
 							for (int j = 0; j < MAX_UPGRADE_NUM; j++) {
-								node2 = GetNextNodeByName(node, "Upgrade", ref k);
-								if (node2 != null) {
+								XmlNode upgradeNode = GetNextNodeByName(node, "Upgrade", ref k);
+								if (upgradeNode != null) {
 									// Ends as the number of Upgrade nodes found, at most
 									// MAX_UPGRADE_NUM.
 									equipment[i].maxUnlockLevel = j + 1;
-									float cost = GetAttributeValue(node2, "upgradePrice");
-									equipment[i].SetUpgradePrice(j, cost);
-									cost = GetAttributeValue(node2, "price");
-									equipment[i].SetPrice(j, cost);
-									cost = GetAttributeValue(node2, "portions");
-									equipment[i].SetPortions(j, cost);
-									cost = GetAttributeValue(node2, "prepareTime");
-									equipment[i].SetPrepareTime(j, cost);
+									float value = GetAttributeValue(upgradeNode, "upgradePrice");
+									equipment[i].SetUpgradePrice(j, value);
+									value = GetAttributeValue(upgradeNode, "price");
+									equipment[i].SetPrice(j, value);
+									value = GetAttributeValue(upgradeNode, "portions");
+									equipment[i].SetPortions(j, value);
+									value = GetAttributeValue(upgradeNode, "prepareTime");
+									equipment[i].SetPrepareTime(j, value);
 								}
 							}
 						}
@@ -484,13 +480,12 @@ public class BMUserCareer
 
 	private static void LoadLevelParams(string filename)
     {
-		XmlDocument levels = GetDocument (filename);
-		if (levels != null) {
-			XmlNode nodeParams = levels.SelectSingleNode("params");
+		XmlDocument doc = GetDocument (filename);
+		if (doc != null) {
+			XmlNode nodeParams = doc.SelectSingleNode("params");
 			{
-				XmlNode node;
 				for (int i = 0; i < levelInfo.Length; i++) {
-					node = GetNodeByName(nodeParams, "Level_" + (i + 1));
+					XmlNode node = GetNodeByName(nodeParams, "Level_" + (i + 1));
 					if (node != null) {
 						levelInfo[i].difficulty			= GetAttributeValue(node, "difficulty");
 						levelInfo[i].time				= GetAttributeValue(node, "levelTime");
@@ -546,11 +541,9 @@ public class BMUserCareer
 
 	private static void LoadLevelOrder(string filename)
     {
-		XmlDocument level = GetDocument (filename);
-		if (level != null) {
-			XmlNode nodeParams = level.SelectSingleNode("params");
-			XmlNode node;
-			XmlNode node2;
+		XmlDocument doc = GetDocument (filename);
+		if (doc != null) {
+			XmlNode nodeParams = doc.SelectSingleNode("params");
 			BMMenuCard menu = BMMenuCard.GetInstance ();
 			BMFoodContainer[] dishes = menu.dishes;
 
@@ -559,18 +552,17 @@ public class BMUserCareer
 			Debug.Log("\n");
 			Debug.Log("LevelInfo:   T - czas   C - klienci   D - dania   I - skladniki   M - ruchy   P - cena bazowa   P1 - cena 1   P2 - cena 2   P3 - cena 3   P4 - cena 4");
 			for (int i = 0; i < levelInfo.Length; i++) {
-				node = GetNodeByName(nodeParams, "Level_" + (i + 1));
+				XmlNode node = GetNodeByName(nodeParams, "Level_" + (i + 1));
 				if (node != null) {
-					node2 = null;
 					bool done = false;
 					int nodeIndex = 0;
 					// Reads every Customer child until none is left.
 					while (!done) {
-						node2 = GetNextNodeByName(node, "Customer", ref nodeIndex);
-						if (node2 != null) {
-							float order_1 = GetAttributeValue(node2, "order_1");
-							float order_2 = GetAttributeValue(node2, "order_2");
-							float order_3 = GetAttributeValue(node2, "order_3");
+						XmlNode customerNode = GetNextNodeByName(node, "Customer", ref nodeIndex);
+						if (customerNode != null) {
+							float order_1 = GetAttributeValue(customerNode, "order_1");
+							float order_2 = GetAttributeValue(customerNode, "order_2");
+							float order_3 = GetAttributeValue(customerNode, "order_3");
 							levelInfo[i].AddCustomerOrder((int)order_1, (int)order_2, (int)order_3);
 						}
 						else
@@ -598,26 +590,25 @@ public class BMUserCareer
 					// to 160.
 					levelInfo[i].SetScoreForFirstStar((int)(price * levelInfo[i].difficulty));
 					int clientsNum = levelInfo[i].orderList.Count;
-					int disheCount = 0;
+					int dishCount = 0;
 					int ingrCount = 0;
-					int ingrCount2 = 0;
+					int moveCount = 0;
 					
 					for (int k = 0; k < clientsNum; k++) {
-						int temp = 0;
 						// Assumes every order holds exactly three entries. In the M count a dish
 						// with more than one ingredient counts its ingredients plus 2, so 3
 						// ingredients count as 5.
 						for (int j = 0; j < 3; j++) {
-							temp = BMMenuCard.GetInstance().GetIngredientsNum(levelInfo[i].orderList[k].order [j]);
-							ingrCount += temp;
-							if (temp > 1) {
-								ingrCount2 += (temp + 2);
+							int ingredientsNum = BMMenuCard.GetInstance().GetIngredientsNum(levelInfo[i].orderList[k].order [j]);
+							ingrCount += ingredientsNum;
+							if (ingredientsNum > 1) {
+								moveCount += (ingredientsNum + 2);
 							} else {
-								ingrCount2 += temp;
+								moveCount += ingredientsNum;
 							}
 
 							if (levelInfo[i].orderList[k].order[j] != 0) {
-								disheCount++;
+								dishCount++;
 							}
 						}
 					}
@@ -631,14 +622,14 @@ public class BMUserCareer
 						scoreThree += levelInfo[j].starsScore[2];
 					}
 					Debug.Log("LevelInfo: " + (i + 1) + "    Total previous levels for 1 star: " + scoreOne + " | for 3 star: " + scoreThree);
-					Debug.Log("LevelInfo: " + (i + 1) + "   T: " + (int)levelInfo[i].time + "   C: " + clientsNum + "   D: " + disheCount + "   I: " + ingrCount + "   M: " + ingrCount2 + "   P: " + price + "   P1: " + price1 + "   P2: " + price2 + "   P3: " + price3 + "   P4: " + price4);
+					Debug.Log("LevelInfo: " + (i + 1) + "   T: " + (int)levelInfo[i].time + "   C: " + clientsNum + "   D: " + dishCount + "   I: " + ingrCount + "   M: " + moveCount + "   P: " + price + "   P1: " + price1 + "   P2: " + price2 + "   P3: " + price3 + "   P4: " + price4);
 
 					float middleStarPerfect = (levelInfo[i].starsScore[0] + (float)levelInfo[i].starsScore[2]) / 2.0f;
-					float pctDifference = (float)levelInfo[i].starsScore[2] - middleStarPerfect;
+					float halfSpan = (float)levelInfo[i].starsScore[2] - middleStarPerfect;
 					// Shows where the second star sits relative to the midpoint of stars one and
 					// three, as a percentage of half their span. Scores 100, 160 and 200 give a
 					// midpoint of 150, a half span of 50, and (160 - 150) * 100 / 50 = 20%.
-					int middleStarPctDiff = (int)(((float)levelInfo[i].starsScore[1] - middleStarPerfect) * 100.0f / pctDifference);
+					int middleStarPctDiff = (int)(((float)levelInfo[i].starsScore[1] - middleStarPerfect) * 100.0f / halfSpan);
 					Debug.Log("LevelInfo: " + (i + 1) + " Stars: " + levelInfo[i].starsScore[0] + " " + levelInfo[i].starsScore[1] + " " + levelInfo[i].starsScore[2] + "  Dif:" + levelInfo[i].difficulty + " MiddleStarPerfect: " + middleStarPerfect + " MiddleStarPctDiff: " + middleStarPctDiff + "%");
 				}
 			}
@@ -655,7 +646,7 @@ public class BMUserCareer
 			Debug.Log("\n");
 
 			// Set by LoadDecorationParams, which runs before this in LoadXMLFile.
-			Debug.Log("LevelInfo:   Max Tip Amount: " + (float)maxTipAmount);
+			Debug.Log("LevelInfo:   Max Tip Amount: " + maxTipAmount);
 			Debug.Log("\n");
 		} else
 			Debug.Log("ERROR XML: " + filename);
