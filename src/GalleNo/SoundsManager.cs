@@ -54,13 +54,13 @@ namespace GalleNo {
 
 			// The pack field is replaced by its persistent clone, so later lookups use objects
 			// that survive scene loads.
-			GameObject sPack = (GameObject)Instantiate(soundPack);
+			GameObject sPack = Instantiate(soundPack);
 			DontDestroyOnLoad(sPack);
 			sPack.SetActive(true);
 			soundPack = sPack;
 			SearchAudioSource(sPack, ref soundPackSource);
 
-			GameObject mPack = (GameObject)Instantiate(musicPack);
+			GameObject mPack = Instantiate(musicPack);
 			DontDestroyOnLoad(mPack);
 			mPack.SetActive(true);
 			musicPack = mPack;
@@ -84,7 +84,7 @@ namespace GalleNo {
 
 		private void Update() {
 			if (fadeAudio.Count > 0) {
-				bool r = false;
+				bool anyFinished = false;
 				for (int i = 0; i < fadeAudio.Count; i++) {
 					FadeAudio fade = fadeAudio[i];
 					// A fade ends when the volume is approximately at its target; a target of 0
@@ -99,12 +99,12 @@ namespace GalleNo {
 							if (fade.volumeDest == 0)
 								fade.source.Stop();
 							fade.Clear();
-							r = true;
+							anyFinished = true;
 						}
 
-					} else r = true;
+					} else anyFinished = true;
 				}
-				if (r) {
+				if (anyFinished) {
 					fadeAudio.RemoveAll((FadeAudio fade) => fade == null || fade.source == null);
 				}
 			}
@@ -226,14 +226,13 @@ namespace GalleNo {
 		/// </summary>
 		public static void PlayMusic(string name) {
 			Init();
-			AudioSource mSource;
 			foreach (AudioSource audio in instance.musicSource) {
 				if (!audio.clip.name.Equals(name)) audio.Stop();
 			}
 			// Fades of the stopped sources end with them, so a source reused for another clip
 			// carries no fade over.
 			instance.fadeAudio.RemoveAll((FadeAudio fade) => fade.source != null && !fade.source.isPlaying);
-			mSource = instance.musicSource.Find((AudioSource audio) => audio.clip.name.Equals(name));
+			AudioSource mSource = instance.musicSource.Find((AudioSource audio) => audio.clip.name.Equals(name));
 			if (mSource != null) {
 				if (!mSource.isPlaying || mSource.volume == 0) {
 					AudioSource source = instance.musicPackSource.Find((AudioSource audio) => audio != null && audio.clip != null && audio.clip.name.Equals(name));
@@ -356,8 +355,7 @@ namespace GalleNo {
 		}
 		public static AudioSource GetSoundSource(string name) {
 			Init();
-			AudioSource source = instance.soundPackSource.Find((AudioSource audio) => audio.clip.name.Equals(name));
-			return source;
+			return instance.soundPackSource.Find((AudioSource audio) => audio.clip.name.Equals(name));
 		}
 
 		public static void SetActiveListener(bool active) {

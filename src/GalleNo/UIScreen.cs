@@ -130,7 +130,7 @@ namespace GalleNo {
 
 		// Receive the scenes name in order to load asynchrinously and sequence.
 		public void AddLoadingScene(string sceneName) {
-			if ((object)loadingValue == null || (object)loadingSceneName == null) {
+			if (loadingValue == null || loadingSceneName == null) {
 				InitLoadingScene();
 			}
 			// Duplicates and scenes that are already loaded are skipped; each queued scene gets a
@@ -142,7 +142,7 @@ namespace GalleNo {
 		}
 
 		public void StartLoadingScenes() {
-			if ((object)loadingValue == null || loadingValue.Count == 0)
+			if (loadingValue == null || loadingValue.Count == 0)
 				return;
 
 			if (loadingSceneName.Count > 0) {
@@ -179,9 +179,9 @@ namespace GalleNo {
 		}
 
 		private void ClearLoadingScene() {
-			if ((object)loadingValue != null)
+			if (loadingValue != null)
 				loadingValue.Clear();
-			if ((object)loadingSceneName != null)
+			if (loadingSceneName != null)
 				loadingSceneName.Clear();
 			isLoading = false;
 			loadingId = 0;
@@ -196,7 +196,7 @@ namespace GalleNo {
 			}
 			isLoading = true;
 
-			yield return StartCoroutine(LS(sceneName));
+			yield return StartCoroutine(LoadSceneAdditiveAsync(sceneName));
 
 			// A slot reaches 1 only when its whole load is done, so progress moves in steps.
 			loadingValue[loadingId] = 1;
@@ -216,7 +216,7 @@ namespace GalleNo {
 			}
 		}
 
-		private IEnumerator LS(string sceneName) {
+		private IEnumerator LoadSceneAdditiveAsync(string sceneName) {
 			// Additive mode keeps the scenes already loaded; yielding the operation waits until
 			// the load finishes.
 			yield return SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);

@@ -62,7 +62,7 @@ namespace GalleNo
             rectTransform.sizeDelta = rectSize;
         }
 
-        public void ShowItem(int num)
+        public void ShowItem(int index)
         {
             float y = padding;
             for (int i = 0; i < transform.childCount; i++)
@@ -72,8 +72,8 @@ namespace GalleNo
                 {
                     RectTransform childRT = (RectTransform)t;
                     // Compares the sibling index, not the count of active items, so inactive
-                    // siblings before num still count toward the stop.
-                    if (i >= num)
+                    // siblings before index still count toward the stop.
+                    if (i >= index)
                     {
                         break;
                     }
@@ -84,11 +84,11 @@ namespace GalleNo
             {
                 rectTransform = gameObject.GetComponent<RectTransform>();
             }
-            // Moves this content up by the offset of item num so that item sits at the top of its
+            // Moves this content up by the offset of item index so that item sits at the top of its
             // parent.
-            Vector2 rectSize = rectTransform.anchoredPosition;
-            rectSize.y = y;
-            rectTransform.anchoredPosition = rectSize;
+            Vector2 anchoredPosition = rectTransform.anchoredPosition;
+            anchoredPosition.y = y;
+            rectTransform.anchoredPosition = anchoredPosition;
         }
     }
 }
