@@ -67,9 +67,9 @@ namespace GalleNo.FoodTruck
         void Start()
         {
             customers = Resources.LoadAll<BMCustomer>(customersPath);
-            foreach (BMCustomer bMCustomer in customers)
+            foreach (BMCustomer customer in customers)
             {
-                bMCustomer.Init();
+                customer.Init();
             }
 
             forceCallCustomer = false;
@@ -108,12 +108,11 @@ namespace GalleNo.FoodTruck
             {
                 randOrderList[i] = new CustomerOrder();
 
-                int food = 0;
                 // Each level order has up to three dish slots. Values of 0 or below mean an empty
                 // slot. The stored values are later used as menu dish indices.
                 for (int j = 0; j < 3; j++)
                 {
-                    food = levelInfo.orderList[i].order[j];
+                    int food = levelInfo.orderList[i].order[j];
                     if (food > 0)
                     {
                         randOrderList[i].orderList.Add(food);
@@ -273,10 +272,10 @@ namespace GalleNo.FoodTruck
             float dishesPC = Mathf.Clamp(dishesPerCustomer, 1.0f, 3.0f);
 
             // For example, 100 total at 5 per dish and 2 dishes per customer gives 10 customers.
-            int customers = (int)Mathf.Floor(dishesPrice / (avgDishesPrice * dishesPC));
-            BMGameplayManager.SetCustomers(customers);
+            int customerCount = (int)Mathf.Floor(dishesPrice / (avgDishesPrice * dishesPC));
+            BMGameplayManager.SetCustomers(customerCount);
 
-            Debug.Log("Customers Info: " + customers + "  " + dishesPrice + " dishes avg: " + avgDishesPrice + "  DishesPerCustomer: " + dishesPC);
+            Debug.Log("Customers Info: " + customerCount + "  " + dishesPrice + " dishes avg: " + avgDishesPrice + "  DishesPerCustomer: " + dishesPC);
 
             if (randOrderList != null)
             {
@@ -289,9 +288,9 @@ namespace GalleNo.FoodTruck
                 }
             }
             randOrderList = null;
-            randOrderList = new CustomerOrder[customers];
+            randOrderList = new CustomerOrder[customerCount];
 
-            for (int i = 0; i < customers; i++)
+            for (int i = 0; i < customerCount; i++)
             {
                 randOrderList[i] = new CustomerOrder();
             }
@@ -299,7 +298,7 @@ namespace GalleNo.FoodTruck
             bool find = false;
             float orderSum = 0.0f;
 
-            for (int i = 0; i < customers; i++)
+            for (int i = 0; i < customerCount; i++)
             {
                 int r = UnityEngine.Random.Range(0, availableOrders.Length);
                 orderSum += availableOrdersFC[r].GetPrice();
@@ -327,7 +326,7 @@ namespace GalleNo.FoodTruck
                         float cheaperPrice = 0.0f;
                         int customer = 0;
                         int dish = 0;
-                        for (int i = 0; i < customers; i++)
+                        for (int i = 0; i < customerCount; i++)
                         {
                             int ordersCount = randOrderList[i].orderList.Count;
                             for (int d = 0; d < ordersCount; d++)
@@ -373,7 +372,7 @@ namespace GalleNo.FoodTruck
                         float expensivePrice = 0.0f;
                         int customer = 0;
                         int dish = 0;
-                        for (int i = 0; i < customers; i++)
+                        for (int i = 0; i < customerCount; i++)
                         {
                             int ordersCount = randOrderList[i].orderList.Count;
                             for (int d = 0; d < ordersCount; d++)
@@ -539,8 +538,8 @@ namespace GalleNo.FoodTruck
         {
             emptyPlace[id] = false;
 
-            int i = UnityEngine.Random.Range(0, startPosition.Length);
-            int e = UnityEngine.Random.Range(0, endPosition.Length);
+            int startID = UnityEngine.Random.Range(0, startPosition.Length);
+            int endID = UnityEngine.Random.Range(0, endPosition.Length);
 
             int custID = 0;
             if(Tutorial.IsActive())
@@ -582,29 +581,29 @@ namespace GalleNo.FoodTruck
                 }
             }
 
-            Vector3 pos = new Vector3(startPosition[i].x, startPosition[i].y, 0);
+            Vector3 pos = new Vector3(startPosition[startID].x, startPosition[startID].y, 0);
 
-            GameObject n = Instantiate(customers[custID].gameObject, pos, Quaternion.identity);
+            GameObject customerObject = Instantiate(customers[custID].gameObject, pos, Quaternion.identity);
 
-            BMCustomer c = n.GetComponent<BMCustomer>();
+            BMCustomer customer = customerObject.GetComponent<BMCustomer>();
 
-            customersList[id] = c;
-            c.SetManager(this);
+            customersList[id] = customer;
+            customer.SetManager(this);
 
-            c.SetPlaceID(id);
-            c.SetStartPosition(startPosition[i]);
-            c.SetEndPosition(endPosition[e]);
-            c.SetWaitPosition(waitPosition[id]);
-            c.SetMoneyPlace(moneyContainers[id]);
+            customer.SetPlaceID(id);
+            customer.SetStartPosition(startPosition[startID]);
+            customer.SetEndPosition(endPosition[endID]);
+            customer.SetWaitPosition(waitPosition[id]);
+            customer.SetMoneyPlace(moneyContainers[id]);
 
             // customersCounter walks randOrderList in order. FixedUpdate stops spawning once it
             // reaches the length, which keeps this index in range.
             int orders = randOrderList[customersCounter].orderList.Count;
-            c.customerContainer.ClearOrders();
+            customer.customerContainer.ClearOrders();
             for (int j = 0; j < orders; j++)
             {
                 BMFoodContainer container = BMMenuCard.GetInstance().GetDish(randOrderList[customersCounter].orderList[j]).GetComponent<BMFoodContainer>();
-                c.customerContainer.AddOrder(container);
+                customer.customerContainer.AddOrder(container);
             }
 
             float waitingTime = BMUserCareer.GetWaitingTime();
@@ -613,9 +612,9 @@ namespace GalleNo.FoodTruck
                 // Each dish beyond the first adds extra patience.
                 waitingTime += (float)(orders - 1) * BMUserCareer.GetAdditionalTime();
             }
-            c.SetWaitingTime(waitingTime);
+            customer.SetWaitingTime(waitingTime);
 
-            SortOrders(c);
+            SortOrders(customer);
 
             customersCounter++;
         }

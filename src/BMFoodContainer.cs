@@ -172,18 +172,18 @@ namespace GalleNo.FoodTruck {
             int size1 = container.ingredientsList.Count;
             // Marks the other container's ingredients already matched, so two Sausages here need
             // two Sausages there.
-            bool[] equals = new bool[size1];
+            bool[] matched = new bool[size1];
 
             for (int i0 = 0; i0 < size0; ++i0) {
                 bool contains = false;
                 for (int i1 = 0; i1 < size1; ++i1) {
-                    if (equals[i1]) continue;
+                    if (matched[i1]) continue;
 
                     if (ingredientsList[i0].type == container.ingredientsList[i1].type) {
                         if (checkState) {
                             if (ingredientsList[i0].state != container.ingredientsList[i1].state) continue;
                         }
-                        equals[i1] = true;
+                        matched[i1] = true;
                         contains = true;
                         break;
                     }

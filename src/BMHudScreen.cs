@@ -30,7 +30,7 @@ namespace GalleNo.FoodTruck
 		private int currentLevel;
 		private int maxMoney;
 		private float maxTime;
-		private RectTransform levelTime;
+		private RectTransform timeIconRect;
 		private AudioSource countdownAudio;
 
 		private bool showGoal;
@@ -48,7 +48,7 @@ namespace GalleNo.FoodTruck
 		
 		public void Start ()
 		{
-			levelTime =  timeIcon.GetComponent<RectTransform> ();
+			timeIconRect =  timeIcon.GetComponent<RectTransform> ();
 			visibleMoney = 0;
 			moneyText.text = "0";
 			customerText.text = "0";
@@ -56,7 +56,7 @@ namespace GalleNo.FoodTruck
 			progressTime.fillAmount = 1.0f;
 			
 			currentLevel = BMUserCareer.GetCurrentLevelID ();
-			maxMoney = (int)(BMUserCareer.levelInfo[currentLevel].starsScore[2]);
+			maxMoney = BMUserCareer.levelInfo[currentLevel].starsScore[2];
 			maxTime =  BMUserCareer.levelInfo[currentLevel].time;
 
 			BMLevelInfo levelInfo = BMUserCareer.levelInfo [currentLevel];
@@ -139,12 +139,12 @@ namespace GalleNo.FoodTruck
 				speed = diff;
 			}
 
-			visibleMoney = BMApplicationData.Lerp(visibleMoney, (float)BMGameplayManager.GetMoney(), Time.deltaTime*speed * 1);
+			visibleMoney = BMApplicationData.Lerp(visibleMoney, BMGameplayManager.GetMoney(), Time.deltaTime*speed * 1);
 			int visibleMoneyInt = (int)visibleMoney;
 			moneyText.text = "" + visibleMoneyInt;
 			customerText.text = "" + BMGameplayManager.GetRemainderCustomers();
 			// Bar fill is money against the three-star score, clamped to 0..1.
-			float pr = (float)visibleMoney / (float)maxMoney; 
+			float pr = visibleMoney / maxMoney; 
 
 			pr = (pr < 0)? 0: pr;
 			pr = (pr > 1)? 1: pr;
@@ -186,9 +186,9 @@ namespace GalleNo.FoodTruck
 				float scaleTime = 1 + ( 1 + Mathf.Sin (Time.time * 3.1415f * 2) ) / 2 * 0.25f;
 
 				if (BMGameplayManager.GetRemainderCustomers () > 0) {
-					levelTime.localScale = new Vector3(scaleTime, scaleTime, 1);
+					timeIconRect.localScale = new Vector3(scaleTime, scaleTime, 1);
 				} else {
-					levelTime.localScale = new Vector3(1, 1, 1);
+					timeIconRect.localScale = new Vector3(1, 1, 1);
 				}
 
 				if (countdownAudio != null) {

@@ -22,7 +22,7 @@ namespace GalleNo.FoodTruck
 		protected GameObject touchObject;
 		private AudioSource cleanSound;
 		private Vector3 lastDirection;
-		private float lastV;
+		private float wipeSpeed;
 		private float lastWipeDistance;
 		private float lastSoundTime;
 
@@ -81,15 +81,15 @@ namespace GalleNo.FoodTruck
 			{
 				// Smoothed wipe speed, kept unchanged while the finger is still, drives the scrub
 				// sound volume.
-				lastV = Mathf.Lerp(lastV, targetValue, Time.deltaTime * 5f);
+				wipeSpeed = Mathf.Lerp(wipeSpeed, targetValue, Time.deltaTime * 5f);
 			}
 			// Scrub sound restarts only on a horizontal direction reversal, at most about every
 			// 0.1 s plus random jitter.
 			if (lastDirection.x != 0 && direction.x != 0 && Mathf.Sign(lastDirection.x) != Mathf.Sign(direction.x) && lastSoundTime + 0.1f < Time.realtimeSinceStartup)
 			{
 				cleanSound.Stop();
-				// Volume rises with speed: lastV 0.2 gives 0.7, and 0.4 or more gives full volume.
-				cleanSound.volume = Mathf.Clamp01(0.4f + lastV * 1.5f);
+				// Volume rises with speed: wipeSpeed 0.2 gives 0.7, and 0.4 or more gives full volume.
+				cleanSound.volume = Mathf.Clamp01(0.4f + wipeSpeed * 1.5f);
 				cleanSound.Play();
 				lastSoundTime = Time.realtimeSinceStartup + Random.Range(0f, 0.1f);
 				lastWipeDistance = 0;

@@ -87,7 +87,7 @@ namespace GalleNo.FoodTruck
 			{
 				return;
 			}
-			GameObject foodObject;
+			GameObject heldObject;
 			// At 2 or beyond the player gets the overdone dish instead of the normal one.
 			if (prepareState < 2f)
 			{
@@ -95,7 +95,7 @@ namespace GalleNo.FoodTruck
 				{
 					this.foodObject = Instantiate(food.gameObject);
 				}
-				foodObject = this.foodObject;
+				heldObject = this.foodObject;
 			}
 			else
 			{
@@ -103,12 +103,12 @@ namespace GalleNo.FoodTruck
 				{
 					overdoneObject = Instantiate(overdone.gameObject);
 				}
-				foodObject = overdoneObject;
+				heldObject = overdoneObject;
 			}
-			foodObject.GetComponent<BMFoodContainer>().SetSortingLayer(HOLD_LAYER);
-			foodObject.SetActive(true);
-			foodObject.transform.position = GetTouchPosition();
-			foodContainer = foodObject.GetComponent<BMFoodContainer>();
+			heldObject.GetComponent<BMFoodContainer>().SetSortingLayer(HOLD_LAYER);
+			heldObject.SetActive(true);
+			heldObject.transform.position = GetTouchPosition();
+			foodContainer = heldObject.GetComponent<BMFoodContainer>();
 			dessert.SetActive(false);
 		}
 

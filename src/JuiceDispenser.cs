@@ -152,23 +152,23 @@ namespace GalleNo.FoodTruck
 			float volume = 1;
 			while (i < count) {
 				float state = -1;
-				int windex = -1;
+				int leastPreparedIndex = -1;
 				for (int index = 0; index < count; index++) {
 					JuiceDispenserSlot slot = slots[index];
 					if (slot.IsPrepare () && !slot.isVolumeSet) {
 						if (state < 0 || slot.GetPrepareState () < state) {
-							windex = index;
+							leastPreparedIndex = index;
 							state = slot.GetPrepareState ();
 						}
 					}
 				}
-				// Never true, since windex is set whenever state is. Each pass of the loop still
+				// Never true, since leastPreparedIndex is set whenever state is. Each pass of the loop still
 				// advances i.
-				if (state >= 0 && windex < 0) {
+				if (state >= 0 && leastPreparedIndex < 0) {
 					continue;
 				}
-				if (windex >= 0) {
-					slots [windex].PrepareVolume (volume);
+				if (leastPreparedIndex >= 0) {
+					slots [leastPreparedIndex].PrepareVolume (volume);
 					volume -= 0.35f;
 				}
 				i ++;

@@ -18,13 +18,13 @@ namespace GalleNo.FoodTruck {
         }
 
         public static void Instantiate(float money, Vector3 position) {
-            var temp = Resources.Load<GameObject>("MoneyChangeEffect");
+            var prefab = Resources.Load<GameObject>("MoneyChangeEffect");
 
             // The value is set on the loaded prefab before cloning, so the new instance carries
             // the text and colour.
-            temp.GetComponent<MoneyChangeEffect>().SetMoneyValue(money);
+            prefab.GetComponent<MoneyChangeEffect>().SetMoneyValue(money);
 
-            Instantiate(temp, position, Quaternion.identity);
+            Instantiate(prefab, position, Quaternion.identity);
         }
     }
 }

@@ -48,8 +48,8 @@ namespace GalleNo.FoodTruck {
             Container container = eventSystem.gameObject.GetComponent<Container>();
             if (container != null && container.foodContainer != null) {
                 // Discarded ingredients still count as used in statistics.
-                foreach (BMIngredient i in container.foodContainer.GetIngredients()) {
-                    StatisticsManager.UseIngredient(i.type);
+                foreach (BMIngredient ingredient in container.foodContainer.GetIngredients()) {
+                    StatisticsManager.UseIngredient(ingredient.type);
                 }
 
                 // The charge is capped at the money the player holds, so the balance never goes

@@ -35,11 +35,11 @@ namespace GalleNo.FoodTruck
             GalleNo.TimeManagers.EventSystem.SetActiveAll(false);
             // Uses the first dispenser that is active in the hierarchy. At least one must be
             // active, because the lines below use it.
-            foreach (JuiceDispenser i in juiceDispenser)
+            foreach (JuiceDispenser dispenser in juiceDispenser)
             {
-                if (i.gameObject.activeInHierarchy)
+                if (dispenser.gameObject.activeInHierarchy)
                 {
-                    activeDispenser = i;
+                    activeDispenser = dispenser;
                     break;
                 }
             }
