@@ -39,7 +39,7 @@ namespace GalleNo.FoodTruck
 			if (startActive) {
 				items[startActiveItem].SetActive(true);
 
-				scrollBar.value = (float)(items.Length - startActiveItem - 1f) / ((float)items.Length + 3f);
+				scrollBar.value = (items.Length - startActiveItem - 1f) / (items.Length + 3f);
 
 				UnselectEquipment();
 

@@ -84,12 +84,9 @@ namespace GalleNo.FoodTruck
 
 		private void UpdateIcon ()
 		{
-			int levelID;
-			int size;
-
 			// level icon
 			if (equipmentParamID >= 0 && equipmentParamID < BMUserCareer.equipment.Length) {
-				levelID = BMUserCareer.equipment[equipmentParamID].GetCurrentLevel();
+				int levelID = BMUserCareer.equipment[equipmentParamID].GetCurrentLevel();
 
 				if (levelID >= 0) {
 					upgradeLevel.gameObject.SetActive(true);
@@ -111,7 +108,7 @@ namespace GalleNo.FoodTruck
 			}
 
 			// new equipment
-			size = BMUserCareer.newUnlockList.Count;
+			int size = BMUserCareer.newUnlockList.Count;
 			newEquipment.SetActive (false);
 			// The badge is shown if this equipment appears anywhere in newUnlockList; the first
 			// match ends the search.

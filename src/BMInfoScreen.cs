@@ -58,8 +58,8 @@ namespace GalleNo.FoodTruck
 			SoundsManager.PlaySound(SoundsName.menu1);
 
 			int id = BMUserCareer.GetCurrentLevelID ();
-			// Moves on to the next level if it is unlocked; 60 is the level count checked here.
-			if ((id + 1) < 60 && BMUserCareer.levelInfo [id + 1].available) {
+			// Moves on to the next level if it is unlocked.
+			if ((id + 1) < BMUserCareer.maxLevel && BMUserCareer.levelInfo [id + 1].available) {
 				BMUserCareer.currentLevel ++;
 			}
 

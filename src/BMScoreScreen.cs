@@ -41,7 +41,7 @@ namespace GalleNo.FoodTruck
         bool newIngredientAvailable = false;
         float ingredientTime = 0;
         int ingredientID = 0;
-        Sprite[] ingredientsSprite;
+        Sprite[] newUnlockSprites;
 
         private float starsDelay = 0;
         private float addMoneyDelay = 0;
@@ -184,15 +184,14 @@ namespace GalleNo.FoodTruck
 
                     if (BMUserCareer.newUnlockList.Count > 0)
                     {
-                        int index = 0;
                         int size = BMUserCareer.newUnlockList.Count;
                         // Sprites are gathered here so the rotating popup can index them the same
                         // way as newUnlockList.
-                        ingredientsSprite = new Sprite[BMUserCareer.newUnlockList.Count];
+                        newUnlockSprites = new Sprite[BMUserCareer.newUnlockList.Count];
                         for (int i = 0; i < size; i++)
                         {
-                            index = BMUserCareer.newUnlockList[i];
-                            ingredientsSprite[i] = ingredientsSprites[index];
+                            int index = BMUserCareer.newUnlockList[i];
+                            newUnlockSprites[i] = ingredientsSprites[index];
                         }
                         newIngredientAvailable = true;
                     }
@@ -203,24 +202,23 @@ namespace GalleNo.FoodTruck
                     Achievements.GetAchievement(AchievementType.Achi_1).AddValue(1);
                 }
 
-                int lvls = BMUserCareer.GetCompletedLevels();
-                Achievements.GetAchievement(AchievementType.Achi_2_1).SetValue(lvls);
-                Achievements.GetAchievement(AchievementType.Achi_2_2).SetValue(lvls);
-                Achievements.GetAchievement(AchievementType.Achi_2_3).SetValue(lvls);
-                Achievements.GetAchievement(AchievementType.Achi_3).SetValue(lvls);
+                int completedLevels = BMUserCareer.GetCompletedLevels();
+                Achievements.GetAchievement(AchievementType.Achi_2_1).SetValue(completedLevels);
+                Achievements.GetAchievement(AchievementType.Achi_2_2).SetValue(completedLevels);
+                Achievements.GetAchievement(AchievementType.Achi_2_3).SetValue(completedLevels);
+                Achievements.GetAchievement(AchievementType.Achi_3).SetValue(completedLevels);
 
-                int completedLevels = 0;
+                int threeStarLevels = 0;
                 int levels0LostCustomers = 0;
 
-                BMLevelInfo level;
                 for (int i = 0; i < BMUserCareer.levelInfo.Length; i++)
                 {
-                    level = BMUserCareer.levelInfo[i];
+                    BMLevelInfo level = BMUserCareer.levelInfo[i];
                     // Counts levels with all three stars, and levels cleared with no lost
                     // customers.
                     if (level.userStars >= 3)
                     {
-                        completedLevels++;
+                        threeStarLevels++;
                     }
                     if (level.userStars > 0 && level.lostCustomers == 0)
                     {
@@ -228,7 +226,7 @@ namespace GalleNo.FoodTruck
                     }
                 }
 
-                Achievements.GetAchievement(AchievementType.Achi_10).SetValue(completedLevels);
+                Achievements.GetAchievement(AchievementType.Achi_10).SetValue(threeStarLevels);
                 Achievements.GetAchievement(AchievementType.Achi_17_1).SetValue(levels0LostCustomers);
 
                 if (!BMGameplayManager.isAngry)
@@ -381,7 +379,7 @@ namespace GalleNo.FoodTruck
                         ingredientID = 0;
                     }
 
-                    ingredientIcon.sprite = ingredientsSprite[ingredientID];
+                    ingredientIcon.sprite = newUnlockSprites[ingredientID];
                     ingredientName.text = BMLanguagePack.GetTranslatedString(BMEquipmentParam.name[BMUserCareer.newUnlockList[ingredientID]]);
                 }
 
@@ -431,7 +429,7 @@ namespace GalleNo.FoodTruck
         {
             // Moves forward only when the next level exists, is unlocked and is the one that
             // follows the current setting.
-            if (currentLevel + 1 < 60 && currentLevel + 1 == BMUserCareer.currentLevel && BMUserCareer.levelInfo[currentLevel + 1].available)
+            if (currentLevel + 1 < BMUserCareer.maxLevel && currentLevel + 1 == BMUserCareer.currentLevel && BMUserCareer.levelInfo[currentLevel + 1].available)
             {
                 BMUserCareer.currentLevel++;
             }

@@ -106,25 +106,25 @@ namespace GalleNo.FoodTruck
                 // single drag changes at most one page.
                 if (!swipe) return;
 
-                Vector3 delta = GetTouchPosition();
+                Vector3 touchPosition = GetTouchPosition();
                 // Converts the per-frame movement to pixels per second; only a fast flick above
                 // 1500 in either axis counts as a swipe.
-                Vector3 sub = (lastTouch - delta) / Time.deltaTime;
+                Vector3 velocity = (lastTouch - touchPosition) / Time.deltaTime;
 
-                if (Mathf.Abs(sub.x) > 1500 || Mathf.Abs(sub.y) > 1500)
+                if (Mathf.Abs(velocity.x) > 1500 || Mathf.Abs(velocity.y) > 1500)
                 {
                     // The dominant axis decides the direction, so vertical flicks also turn pages.
-                    if (Mathf.Abs(sub.x) > Mathf.Abs(sub.y))
+                    if (Mathf.Abs(velocity.x) > Mathf.Abs(velocity.y))
                     {
-                        Swipe(sub.x < 0 ? -1 : 1);
+                        Swipe(velocity.x < 0 ? -1 : 1);
                     }
                     else
                     {
-                        Swipe(sub.y < 0 ? -1 : 1);
+                        Swipe(velocity.y < 0 ? -1 : 1);
                     }
                 }
 
-                lastTouch = delta;
+                lastTouch = touchPosition;
             }
             else
             {
@@ -135,7 +135,7 @@ namespace GalleNo.FoodTruck
 
         private LevelSelectCard CreateCard()
         {
-            var newCard = (GameObject)Instantiate(card.gameObject);
+            var newCard = Instantiate(card.gameObject);
             newCard.transform.SetParent(card.transform.parent, false);
             newCard.SetActive(false);
 

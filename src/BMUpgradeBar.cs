@@ -60,12 +60,12 @@ namespace GalleNo.FoodTruck
             {
                 // Eases the preview toward its target at a rate that grows with the distance, with
                 // a floor of 10% of maxValue times 2 per second, so small gaps still close.
-                float temp = Mathf.Abs(destUpgrade - upgrade) / maxValue;
-                upgrade = Lerp(upgrade, destUpgrade, Time.deltaTime * maxValue * (temp < 0.1f ? 0.1f : temp) * 2);
+                float distance = Mathf.Abs(destUpgrade - upgrade) / maxValue;
+                upgrade = Lerp(upgrade, destUpgrade, Time.deltaTime * maxValue * (distance < 0.1f ? 0.1f : distance) * 2);
                 
                 // Snaps a shrinking preview to zero once it is thinner than the minimum visible
                 // width, instead of crawling toward zero.
-                if (destUpgrade == 0 && temp <= minUpgradeValue)
+                if (destUpgrade == 0 && distance <= minUpgradeValue)
                 {
                     upgrade = 0;
                 }

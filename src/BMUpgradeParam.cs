@@ -12,14 +12,14 @@ namespace GalleNo.FoodTruck
 
         protected float[] upgradePrice;
 		
-		public BMUpgradeParam(int num)
+		public BMUpgradeParam(int levelCount)
         {
             // Counts below 1 are raised to 1, so the arrays always hold at least one slot.
-            if(num < 1)
+            if(levelCount < 1)
 			{
-				num = 1;
+				levelCount = 1;
 			}
-            count = num;
+            count = levelCount;
 
             isAvailable = new bool[count];
             upgradePrice = new float[count];

@@ -31,19 +31,19 @@ namespace GalleNo.FoodTruck
 		public DecorationUpgradeIcon AddUpgrade()
 		{
 			// Returns the first inactive icon, or reuses the last one when all are active.
-			DecorationUpgradeIcon item = upgrades[upgrades.Count - 1];
+			DecorationUpgradeIcon icon = upgrades[upgrades.Count - 1];
 			for (int i = 0; i < upgrades.Count; i++)
 			{
 				if (!upgrades[i].gameObject.activeSelf)
 				{
-					item = upgrades[i];
+					icon = upgrades[i];
 					break;
 				}
 			}
 
-			item.gameObject.SetActive(true);
+			icon.gameObject.SetActive(true);
 
-			return item;
+			return icon;
 		}
 
 		public void SetPrice(float price)
@@ -68,10 +68,10 @@ namespace GalleNo.FoodTruck
 
 		public void ResetUpgrades()
 		{
-			foreach (var item in upgrades)
+			foreach (var icon in upgrades)
 			{
-				item.Reset();
-				item.gameObject.SetActive(false);
+				icon.Reset();
+				icon.gameObject.SetActive(false);
 			}
 		}
 
@@ -81,8 +81,8 @@ namespace GalleNo.FoodTruck
 			if (item == null || item.GetType() != typeof(DecorationItem))
 				return;
 
-			DecorationItem temp = (DecorationItem)item;
-			BMDecorationParam param = temp.GetParam();
+			DecorationItem decorationItem = (DecorationItem)item;
+			BMDecorationParam param = decorationItem.GetParam();
 			selectId = id;
 			// An owned level is applied at once and becomes current; a locked one only shows its
 			// price and preview until bought.
@@ -100,12 +100,12 @@ namespace GalleNo.FoodTruck
 				}
 
 				param.SetCurrentLevel(id);
-				SetPreview(temp.decorationId, id);
+				SetPreview(decorationItem.decorationId, id);
 			}
 			else
 			{
 				SetPrice(param.GetUpgradePrice(id));
-				SetPreview(temp.decorationId, id);
+				SetPreview(decorationItem.decorationId, id);
 			}
 		}
 
@@ -146,11 +146,11 @@ namespace GalleNo.FoodTruck
 			}
 		}
 
-		private void SetPreviewUpgrade(GameObject[] upgrades, int level)
+		private void SetPreviewUpgrade(GameObject[] previews, int level)
 		{
-			for (int i = 0; i < upgrades.Length; i++)
+			for (int i = 0; i < previews.Length; i++)
 			{
-				upgrades[i].SetActive(i == level);
+				previews[i].SetActive(i == level);
 			}
 		}
 

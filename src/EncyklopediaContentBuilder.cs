@@ -72,31 +72,31 @@ namespace GalleNo.FoodTruck
 
         private void SetDescriptions(List<BMFoodContainer> dishes, List<BMFoodContainer> ingredients, GameObject content)
         {
-            GameObject tempDescription = Resources.Load<GameObject>("EncyklopediaDescription");
+            GameObject descriptionPrefab = Resources.Load<GameObject>("EncyklopediaDescription");
             
-            foreach (BMFoodContainer containerA in dishes)
+            foreach (BMFoodContainer dish in dishes)
             {
-                var currentDescription = Instantiate(tempDescription);
+                var currentDescription = Instantiate(descriptionPrefab);
                 currentDescription.transform.SetParent(content.transform);
-                currentDescription.transform.localScale = tempDescription.transform.localScale;
-                currentDescription.transform.localPosition = tempDescription.transform.position + (Vector3.up * currOffsetY);
+                currentDescription.transform.localScale = descriptionPrefab.transform.localScale;
+                currentDescription.transform.localPosition = descriptionPrefab.transform.position + (Vector3.up * currOffsetY);
 
-                List<BMFoodContainer> containerBders = new List<BMFoodContainer>();
+                List<BMFoodContainer> dishIngredients = new List<BMFoodContainer>();
 
-                foreach (BMIngredient ingredient in containerA.GetIngredients())
+                foreach (BMIngredient ingredient in dish.GetIngredients())
                 {
                     // Each dish owns its ingredient components, so the pairing goes by type.
                     // First() throws if no single-ingredient food has that type, so every dish
                     // ingredient type needs one.
-                    containerBders.Add(ingredients.Where(x => x.GetIngredients()[0].type == ingredient.type).First());
+                    dishIngredients.Add(ingredients.Where(x => x.GetIngredients()[0].type == ingredient.type).First());
                 }
 
                 var descriptionContent = currentDescription.GetComponent<EncyklopediaContentDescription>().
-                    InitDescription(containerA, containerBders);
+                    InitDescription(dish, dishIngredients);
                 currOffsetY += barsOffsetY;
 
-                SetScrollPosition(containerA.id, currentDescription.transform.localPosition.y);
-                SetNewVisuals(descriptionContent, containerA.id);
+                SetScrollPosition(dish.id, currentDescription.transform.localPosition.y);
+                SetNewVisuals(descriptionContent, dish.id);
             }
         }
 
@@ -110,10 +110,10 @@ namespace GalleNo.FoodTruck
             if (currentElementID == orderID)
             {
                 RectTransform contentRect = content.GetComponent<RectTransform>();
-                float y_maxScrollValue = contentRect.sizeDelta.y;
+                float maxScrollValue = contentRect.sizeDelta.y;
                 // Turns the row's y position into a scrollbar value, where 1 is the top and 0 the
                 // bottom.
-                float scrollPercentage = (1 - Mathf.Abs(y - (barsOffsetY * 2)) / y_maxScrollValue);
+                float scrollPercentage = (1 - Mathf.Abs(y - (barsOffsetY * 2)) / maxScrollValue);
 
                 StartCoroutine(DelayedSetScroll(scrollPercentage));
             }

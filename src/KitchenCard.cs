@@ -65,17 +65,17 @@ namespace GalleNo.FoodTruck
 		public KitchenCardParam AddParam()
 		{
 			// Takes the first hidden row, or reuses the last row when all are shown.
-			KitchenCardParam item = kitchenParams[kitchenParams.Count - 1];
+			KitchenCardParam param = kitchenParams[kitchenParams.Count - 1];
 			for (int i = 0; i < kitchenParams.Count; i++)
 			{
 				if (!kitchenParams[i].gameObject.activeSelf)
 				{
-					item = kitchenParams[i];
+					param = kitchenParams[i];
 					break;
 				}
 			}
 
-			item.gameObject.SetActive(true);
+			param.gameObject.SetActive(true);
 
 			int count = 0;
 			for (int i = 0; i < kitchenParams.Count; i++)
@@ -91,7 +91,7 @@ namespace GalleNo.FoodTruck
 				kitchenParamsBackground[i].SetActive((i + 1) == count);
 			}
 
-			return item;
+			return param;
 		}
 
 		public void HidePrice()
@@ -125,14 +125,14 @@ namespace GalleNo.FoodTruck
 
 		public void ResetParams()
 		{
-			foreach (var item in kitchenParams)
+			foreach (var param in kitchenParams)
 			{
-				item.gameObject.SetActive(false);
+				param.gameObject.SetActive(false);
 			}
 
-			foreach (var item in kitchenParamsBackground)
+			foreach (var background in kitchenParamsBackground)
 			{
-				item.SetActive(false);
+				background.SetActive(false);
 			}
 		}
 

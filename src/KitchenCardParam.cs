@@ -21,14 +21,14 @@ namespace GalleNo.FoodTruck
 
 			// An empty change text shows only the single value with no icon; otherwise value,
 			// change and an arrow are shown.
-			bool isValue2 = addValue != "";
-			value2.enabled = !isValue2;
-			this.value.enabled = isValue2;
-			this.addValue.enabled = isValue2;
-			positiveIcon.SetActive(isPositive && isValue2);
-			negativeIcon.SetActive(!isPositive && isValue2);
+			bool hasAddValue = addValue != "";
+			value2.enabled = !hasAddValue;
+			this.value.enabled = hasAddValue;
+			this.addValue.enabled = hasAddValue;
+			positiveIcon.SetActive(isPositive && hasAddValue);
+			negativeIcon.SetActive(!isPositive && hasAddValue);
 
-			if (isValue2)
+			if (hasAddValue)
 			{
 				// The change text must parse as a float; "+3" parses as 3.
 				float val = float.Parse(addValue);

@@ -79,24 +79,24 @@ namespace GalleNo.FoodTruck
 			// changes it; with 2 portions now and 3 next, it reads 2 with +1.
 			if (param.GetPortions() != 0 && isMaxLevel || param.GetPortions() != param.GetPortions(currLevel + 1) && !isMaxLevel)
 			{
-				float val = !isMaxLevel ? (param.GetPortions(currLevel + 1) - param.GetPortions()) : 0;
-				string percentText = val > 0 ? "+" + val : val < 0 ? "" + val : "";
-				card.AddParam().SetParam(BMLanguagePack.GetTranslatedString("TID_PORTIONS"), param.GetPortions() + "", percentText, val > 0);
+				float difference = !isMaxLevel ? (param.GetPortions(currLevel + 1) - param.GetPortions()) : 0;
+				string differenceText = difference > 0 ? "+" + difference : difference < 0 ? "" + difference : "";
+				card.AddParam().SetParam(BMLanguagePack.GetTranslatedString("TID_PORTIONS"), param.GetPortions() + "", differenceText, difference > 0);
 			}
 
 			if (param.GetPrice() != 0 && isMaxLevel || param.GetPrice() != param.GetPrice(currLevel + 1) && !isMaxLevel)
 			{
-				float val = !isMaxLevel ? (param.GetPrice(currLevel + 1) - param.GetPrice()) : 0;
-				string percentText = val > 0 ? "+" + val : val < 0 ? "" + val : "";
-				card.AddParam().SetParam(BMLanguagePack.GetTranslatedString("TID_PRICE"), param.GetPrice() + "", percentText, val > 0);
+				float difference = !isMaxLevel ? (param.GetPrice(currLevel + 1) - param.GetPrice()) : 0;
+				string differenceText = difference > 0 ? "+" + difference : difference < 0 ? "" + difference : "";
+				card.AddParam().SetParam(BMLanguagePack.GetTranslatedString("TID_PRICE"), param.GetPrice() + "", differenceText, difference > 0);
 			}
 
 			if (param.GetPrepareTime() != 0 && isMaxLevel || param.GetPrepareTime() != param.GetPrepareTime(currLevel + 1) && !isMaxLevel)
 			{
-				float val = !isMaxLevel ? (param.GetPrepareTime(currLevel + 1) - param.GetPrepareTime()) : 0;
-				string percentText = val > 0 ? "+" + val : val < 0 ? "" + val : "";
+				float difference = !isMaxLevel ? (param.GetPrepareTime(currLevel + 1) - param.GetPrepareTime()) : 0;
+				string differenceText = difference > 0 ? "+" + difference : difference < 0 ? "" + difference : "";
 				// For preparation time a decrease counts as positive, since shorter is better.
-				card.AddParam().SetParam(BMLanguagePack.GetTranslatedString("TID_SHOP_PREPARE_TIME"), param.GetPrepareTime() + "", percentText, val < 0);
+				card.AddParam().SetParam(BMLanguagePack.GetTranslatedString("TID_SHOP_PREPARE_TIME"), param.GetPrepareTime() + "", differenceText, difference < 0);
 			}
 		}
 
@@ -133,15 +133,15 @@ namespace GalleNo.FoodTruck
 			if (upgrade3Anim != null && upgrade4Anim != null)
 			{
 				// Fill goes from 0 to 1 across the levels; level 1 of 4 gives 0.5.
-				float val = Mathf.Clamp01((float)(currLevel + 1) / (float)param.maxUnlockLevel);
+				float progress = Mathf.Clamp01((float)(currLevel + 1) / (float)param.maxUnlockLevel);
 
 				// Speed zero freezes the clip at the given time, so it acts as a static progress
 				// bar.
 				upgrade3Anim.speed = 0;
-				upgrade3Anim.Play("Fill", 0, val);
+				upgrade3Anim.Play("Fill", 0, progress);
 
 				upgrade4Anim.speed = 0;
-				upgrade4Anim.Play("Fill", 0, val);
+				upgrade4Anim.Play("Fill", 0, progress);
 
 				// The 3-step or 4-step bar is chosen by the number of level icons.
 				upgrade3Anim.gameObject.SetActive(currLevel >= 0 && icons.Length == 3);

@@ -33,10 +33,10 @@ namespace GalleNo.FoodTruck
 			dots = new List<Image>(dotsRoot.transform.childCount);
 			for (int i = 0; i < dotsRoot.transform.childCount; i++)
 			{
-				Image item = dotsRoot.transform.GetChild(i).gameObject.GetComponent<Image>();
-				if (item != null)
+				Image dot = dotsRoot.transform.GetChild(i).gameObject.GetComponent<Image>();
+				if (dot != null)
 				{
-					dots.Add(item);
+					dots.Add(dot);
 				}
 			}
 		}
@@ -50,14 +50,14 @@ namespace GalleNo.FoodTruck
 				int id = firstLevel + i;
 				// Ids past the end of the level table still get a slot, shown as unavailable and
 				// not playable.
-				BMLevelInfo item = id >= BMUserCareer.levelInfo.Length ? null : BMUserCareer.levelInfo[id];
-				if (item != null)
+				BMLevelInfo levelInfo = id >= BMUserCareer.levelInfo.Length ? null : BMUserCareer.levelInfo[id];
+				if (levelInfo != null)
 				{
-					if (item.available)
+					if (levelInfo.available)
 					{				
 						// The star sprite is indexed by the user's star count, so screen.stars
 						// needs one entry per possible count, including zero.
-						items[i].InitLevel(id, screen.availableLevelBG, screen.stars[item.userStars], true, true);
+						items[i].InitLevel(id, screen.availableLevelBG, screen.stars[levelInfo.userStars], true, true);
 					}
 					else
 					{
